@@ -99,6 +99,6 @@ public class Common
 	{
 		System.TimeSpan t = System.TimeSpan.FromSeconds(secs);
 		// Hours appear only when nonzero, e.g. 3725 s gives "1:02:05" and 125 s gives "2:05".
-		return t.Hours > 0 ? string.Format("{0:D1}:{1:D1}:{2:D2}", t.Hours, t.Minutes, t.Seconds) : string.Format("{0:D1}:{1:D2}", t.Minutes, t.Seconds);
+		return t.Hours > 0 ? string.Format("{0:D1}:{1:D2}:{2:D2}", t.Hours, t.Minutes, t.Seconds) : string.Format("{0:D1}:{1:D2}", t.Minutes, t.Seconds);
 	}
 }

@@ -36,7 +36,7 @@ public class DialogPlay : DialogBase
         // The game screen opens only once the dialog is fully hidden and the player chose Play.
         OnStatusChanged += delegate(DialogBase sender)
         {
-            if (sender.CurrentState == Status.Hided)
+            if (sender.CurrentState == DialogBase.State.Off)
             {
                 if (sender.ResultState == DialogBase.Result.Play)
                 {

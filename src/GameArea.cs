@@ -279,17 +279,14 @@ public class GameArea : MonoBehaviour
                             path.RemoveRange(index, path.Count - index);
                         }
                     }
-
-                    else
-                    {
-                        // Returns true when the current path links two coloured cells; in that
-                        // case currentPath stays set.
-                        if (path.Count > 1 && path[0].Type != GameCell.CellType.Empty && path[path.Count - 1].Type != GameCell.CellType.Empty)
-                        {
-                            return true;
-                        }
-                    }
                 }
+            }
+
+            // Returns true when the current path links two coloured cells; in that case
+            // currentPath stays set.
+            if (currentPath.Count > 1 && currentPath[0].Type != GameCell.CellType.Empty && currentPath[currentPath.Count - 1].Type != GameCell.CellType.Empty)
+            {
+                return true;
             }
         }
 

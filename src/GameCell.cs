@@ -177,8 +177,8 @@ public class GameCell : MonoBehaviour
 
             joinPoint.gameObject.SetActive(this.prevCell != null);
 
-            // Resets the point's alpha to fully opaque; the edge sprite copies the point's colour.
-            joinPoint.color = new Color(joinPoint.color.r, joinPoint.color.g, joinPoint.color.b, 1);
+            // The point takes the colour of the path (CellColor, opaque); the edge sprite copies it.
+            joinPoint.color = CellColor;
             joinEdge.color = new Color(joinPoint.color.r, joinPoint.color.g, joinPoint.color.b, 1);;
 
             Edge = EdgeType.None;

@@ -71,8 +71,7 @@ public static class myTween
 
     public static float easeInBack (float start, float end, float value)
 	{
-		// This overload uses s = 10.70158, giving a much deeper dip than the Vector3 version.
-		float s = 10.70158f;
+		float s = 1.70158f;
 		end -= start;
 		return end * value * value * ((s + 1) * value - s) + start;
 	}
