@@ -60,12 +60,7 @@ namespace SmartLocalization
 
 		public bool IsLanguageSupported(string languageCode)
 		{
-			if (string.IsNullOrEmpty(languageCode)) return false;
-			foreach (char c in languageCode)
-			{
-				if (!char.IsLetter(c) && c != '-') return false;
-			}
-			return File.Exists(FileOf(languageCode));
+			return !string.IsNullOrEmpty(languageCode) && File.Exists(FileOf(languageCode));
 		}
 
 		public string GetTextValue(string key)

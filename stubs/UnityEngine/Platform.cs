@@ -56,31 +56,17 @@ namespace UnityEngine
 			return Find(key, "int", out string v) ? int.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
 		}
 
-		public static float GetFloat(string key, float defaultValue = 0f)
-		{
-			return Find(key, "float", out string v) ? float.Parse(v, CultureInfo.InvariantCulture) : defaultValue;
-		}
-
 		public static string GetString(string key, string defaultValue = "")
 		{
 			return Find(key, "string", out string v) ? v : defaultValue;
 		}
 
 		public static void SetInt(string key, int value) { Set(key, "int", value.ToString(CultureInfo.InvariantCulture)); }
-		public static void SetFloat(string key, float value) { Set(key, "float", value.ToString("R", CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, "string", value ?? string.Empty); }
-
-		public static bool HasKey(string key) { return Entries.ContainsKey(key); }
 
 		public static void DeleteKey(string key)
 		{
 			Entries.Remove(key);
-			Save();
-		}
-
-		public static void DeleteAll()
-		{
-			Entries.Clear();
 			Save();
 		}
 
