@@ -199,8 +199,7 @@ public class ScreenGame : ScreenBase {
         }
         finished = true;
 
-        // Taps never count below the items found, so accuracy tops out at the score.
-        int accuracyBonus = score * found / Mathf.Max(taps, found);
+        int accuracyBonus = score * found / taps;
         // 10 points a second under 20 seconds an item.
         int timeBonus = Mathf.Max(0, (int)(10 * (20 * found - time)));
 
