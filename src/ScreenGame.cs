@@ -150,25 +150,8 @@ public class ScreenGame : ScreenBase {
             }
         };
 
-        dialogEquip.OnStatusChanged += (DialogBase sender) => {
-            if (sender.CurrentState == DialogBase.State.Off) {
-                if (sender.ResultState == DialogBase.Result.Play) {
-                    screenGearup.Show();
-                } else {
-                    screenMap.Show();
-                }
-            }
-        };
-
-        dialogMiddleman.OnStatusChanged += (DialogBase sender) => {
-            if (sender.CurrentState == DialogBase.State.Off) {
-                if (sender.ResultState == DialogBase.Result.Play) {
-                    screenMiddleman.Show();
-                } else {
-                    screenMap.Show();
-                }
-            }
-        };
+        ShowWhenClosed(dialogEquip, screenGearup);
+        ShowWhenClosed(dialogMiddleman, screenMiddleman);
     }
 
     protected override void OnShown() {
@@ -190,6 +173,15 @@ public class ScreenGame : ScreenBase {
 
         timerText.text = Common.SecondsToTime(time);
         hintText.text = PlayerData.Hint.ToString();
+    }
+
+    // Once the dialog has closed, its Play result shows the screen, any other result the map.
+    private void ShowWhenClosed(DialogBase dialog, ScreenBase screen) {
+        dialog.OnStatusChanged += (DialogBase sender) => {
+            if (sender.CurrentState == DialogBase.State.Off) {
+                (sender.ResultState == DialogBase.Result.Play ? screen : screenMap).Show();
+            }
+        };
     }
 
     private void HandleOnItemCollected() {

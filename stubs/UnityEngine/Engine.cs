@@ -188,7 +188,6 @@ namespace UnityEngine
 	{
 		public static float deltaTime { get { return 1f / 30f; } }
 		public static float smoothDeltaTime { get { return deltaTime; } }
-		public static float time { get { return (float)Now; } }
 		public static float realtimeSinceStartup { get { return (float)Now; } }
 
 		internal static double Now { get { return Engine.frame * (double)deltaTime; } }
