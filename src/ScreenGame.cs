@@ -1,5 +1,6 @@
 using System.Collections;
 using System.Collections.Generic;
+using System.Linq;
 using SmartLocalization;
 using TMPro;
 using UnityEngine;
@@ -66,10 +67,11 @@ public class ScreenGame : ScreenBase {
         }
         level = Instantiate(levelPrefab.gameObject);
 
-        // Items are gathered while the copy is still active, before the inactive screen takes it.
+        // Items are gathered while the copy is still active, before the inactive screen takes it;
+        // in a random order, so either of two items that exclude each other can be the one asked.
         int reputation = levelPrefab.Reputation;
         List<ScriptItem> items = new List<ScriptItem>();
-        foreach (ScriptItem item in level.GetComponentsInChildren<ScriptItem>()) {
+        foreach (ScriptItem item in level.GetComponentsInChildren<ScriptItem>().OrderBy(i => Random.Range(0f, 1f))) {
             tk2dUIItem button = item.GetComponent<tk2dUIItem>();
             button.target = gameObject;
             button.message = "OnItemClick";
@@ -138,7 +140,8 @@ public class ScreenGame : ScreenBase {
 
         dialogResult.OnStatusChanged += (DialogBase sender) => {
             if (sender.CurrentState == DialogBase.State.Off) {
-                if (PlayerData.HasUnlockedItem()) {
+                // Only the level just played can have earned its reward now.
+                if (levelPrefab.Reputation >= LevelController.MaxReputation && !levelPrefab.RewardItemDisplayed) {
                     dialogEquip.Item = levelPrefab.Enviroment;
                     dialogEquip.Show();
                 } else if (PlayerData.HasNewConversation() || screenMiddleman.HasNewSpecialConversation()) {

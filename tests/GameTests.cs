@@ -65,6 +65,11 @@ public class GameTests
 			"wait 4", "tap continue", "wait 1", "look", "tap equip", "wait 1", "look")));
 		Assert.Contains("dialog DialogEquip", looks[0]);
 		Assert.Equal("screen ScreenGearup", looks[1][0]);
+		// The attic's reward not yet shown: Mayor's Mansion's round goes on as any other, the reward waits on the map.
+		looks = Looks(new Game(Skip, "int Level.AbandonedAttic.TotalScore 7500").Run(Cmds(Open.Select(c => c.Replace("level1", "level2")).ToArray(),
+			Items, "wait 1.5", Items, "wait 4", "tap continue", "wait 1", "look", "tap map", "wait 2", "look")));
+		Assert.Contains("dialog DialogMiddleman", looks[0]);
+		Assert.Contains("sprite gearupVykricnik", looks[1]);
 	}
 
 	[Fact]
