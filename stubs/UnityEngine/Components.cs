@@ -33,26 +33,13 @@ namespace UnityEngine
 			{
 				foreach (GameObject root in Engine.roots)
 				{
-					Camera found = Find(root);
-					if (!ReferenceEquals(found, null)) return found;
+					foreach (Camera camera in root.GetComponentsInChildren<Camera>())
+					{
+						if (camera.enabled) return camera;
+					}
 				}
 				return null;
 			}
-		}
-
-		private static Camera Find(GameObject go)
-		{
-			if (!go.activeInHierarchy) return null;
-			foreach (Component c in go.components)
-			{
-				if (c is Camera camera && camera.enabled && camera.IsAlive) return camera;
-			}
-			foreach (Transform child in go.transform.children)
-			{
-				Camera found = Find(child.gameObject);
-				if (!ReferenceEquals(found, null)) return found;
-			}
-			return null;
 		}
 	}
 
