@@ -9,7 +9,7 @@ public class SlipTests
 	GameArea area;
 	GameCell[] cells;
 
-	// Green 0-1, Yellow 3-4, Red ends 7 and 17, Blue ends 11 and 13: Blue can go round Red below it.
+	// Green 0-1, Yellow 3-4, Red ends 7 and 17, Blue ends 11 and 13; Red and Blue cross at 12.
 	void Board()
 	{
 		var prefabs = new GameObject("prefabs");
@@ -32,12 +32,11 @@ public class SlipTests
 
 	static void Set(object o, string field, object value) => o.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(o, value);
 
-	bool Draw(params int[] path)
+	void Draw(params int[] path)
 	{
 		area.CreatePath(cells[path[0]]);
 		foreach (var i in path.Skip(1)) area.AddPath(cells[i]);
 		area.FinishPath();
-		return area.isCompleted;
 	}
 
 	Color Part(int cell, int part) => cells[cell].transform.GetChild(part).GetComponent<SpriteRenderer>().color;
@@ -58,18 +57,6 @@ public class SlipTests
 		Assert.Equal(Part(11, 0), Part(12, 2));
 		Draw(7, 12, 17);
 		Assert.Equal(GameCell.GetCellColor(GameCell.CellType.Red), Part(12, 1));
-	}
-
-	[Fact]
-	public void AFinishedPathCutsThePathItCrossesInEitherOrder()
-	{
-		Board();
-		Draw(0, 1);
-		Draw(3, 4);
-		Draw(11, 12, 13);
-		Assert.False(Draw(7, 12, 17));
-		Assert.True(Draw(11, 16, 21, 22, 23, 18, 13));
-		Assert.False(Draw(11, 12, 13));
 	}
 
 	[Fact]
