@@ -43,7 +43,7 @@ public class LevelTests
 	public void FiveStarsShowTheRewardOnceAndAddHints()
 	{
 		var game = new Game(Talked, "int Level.AntiqueMansion.TotalScore 7500", "int Level.DirectorsMansion.TotalScore 7500");
-		var looks = StartTests.Looks(game.Run("wait 2", "look", "tap gearup", "wait 2", "look", "tap back", "wait 2", "look"));
+		var looks = GameTests.Looks(game.Run("wait 2", "look", "tap gearup", "wait 2", "look", "tap back", "wait 2", "look"));
 		Assert.Equal("9/9", Game.Text(looks[0], "hintText"));
 		Assert.Contains("sprite gearupVykricnik", looks[0]);
 		var reward = System.Array.IndexOf(looks[1], "sprite equip-AntiqueMansion");

@@ -1,4 +1,3 @@
-using System.Linq;
 using Xunit;
 
 public class StartTests
@@ -28,7 +27,7 @@ public class StartTests
 	public void SettingsMenuSavesMusicSoundsAndLanguage()
 	{
 		var game = new Game(Talked);
-		var looks = Looks(game.Run("wait 2", "tap settings", "wait 1", "tap music", "tap sounds", "wait 1", "look",
+		var looks = GameTests.Looks(game.Run("wait 2", "tap settings", "wait 1", "tap music", "tap sounds", "wait 1", "look",
 			"tap about", "wait 1", "look", "tap close", "wait 1", "tap language", "wait 1", "tap fr", "wait 1", "look"));
 		Assert.Equal("Music Off", Game.Text(looks[0], "music"));
 		Assert.Equal("Sounds Off", Game.Text(looks[0], "sounds"));
@@ -38,7 +37,7 @@ public class StartTests
 		Assert.Equal("Musique Non", Game.Text(looks[2], "music"));
 
 		// The next start keeps the choices; music goes back on.
-		looks = Looks(game.Run("wait 2", "tap settings", "wait 1", "look", "tap music", "wait 2", "look"));
+		looks = GameTests.Looks(game.Run("wait 2", "tap settings", "wait 1", "look", "tap music", "wait 2", "look"));
 		Assert.Equal("Sons Non", Game.Text(looks[0], "sounds"));
 		Assert.DoesNotContain(looks[0], l => l.StartsWith("music "));
 		Assert.Equal("Musique Oui", Game.Text(looks[1], "music"));
@@ -54,9 +53,6 @@ public class StartTests
 	{
 		var output = new Game(Talked).Run("wait 2", "back", "wait 1", "look", "tap yes", "look", "wait 1", "look");
 		Assert.Contains("dialog DialogQuit", Game.LastLook(output));
-		Assert.Single(Looks(output));
+		Assert.Single(GameTests.Looks(output));
 	}
-
-	internal static string[][] Looks(string output) =>
-		output.Split("screen ").Skip(1).Select(s => Game.LastLook("screen " + s)).ToArray();
 }
