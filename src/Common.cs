@@ -32,6 +32,7 @@ public class Common
 						BundleVersion = packageInfo.Get<string>("versionName");
 					}
 				}
+				activityInfo.Dispose();
 			}
 		}
 		
@@ -76,6 +77,7 @@ public class Common
 		
 		var md5 = new MD5CryptoServiceProvider();
 		var hashBytes = md5.ComputeHash(inputBytes);
+		md5.Dispose();
 		
 		var hash = string.Empty;
 		for (var i = 0; i < hashBytes.Length; i++)

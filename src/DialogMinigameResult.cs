@@ -43,8 +43,9 @@ public class DialogMinigameResult : DialogBase
 
             yield return null;
         }
-        // Snaps to full size because t may stop just short of 1.
+        // Snaps to full size and colour because t may stop just short of 1.
         spriteHint.transform.localScale = Vector3.one;
+        spriteHint.color = Color.white;
 
         buttonContinue.Show(4);
     }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -62,7 +63,7 @@ public class ScreenLockpicking : ScreenMinigameBase {
         base.OnShow();
 
         // Shuffle lockpick pieces
-        Array.Sort(pieces, (piece1, piece2) => UnityEngine.Random.Range(-1, 2));
+        pieces = pieces.OrderBy(piece => UnityEngine.Random.Range(0f, 1f)).ToArray();
 
         // Init state
         unlockingIndex = 0;

@@ -43,6 +43,9 @@ public class ScreenTreasure : ScreenMinigameBase {
     // Current rotation state
     private int rotating;
 
+    // Background before the win swaps in openSprite
+    private Sprite closedSprite;
+
     // Number of steps
     private int count;
     public int Count {
@@ -57,6 +60,12 @@ public class ScreenTreasure : ScreenMinigameBase {
 
 
     // Additional methods
+
+    protected override void OnAwake() {
+        base.OnAwake();
+
+        closedSprite = bg.sprite;
+    }
 
     protected override void OnShow() {
         base.OnShow();
@@ -76,6 +85,11 @@ public class ScreenTreasure : ScreenMinigameBase {
         koleso.transform.localRotation = Quaternion.identity;
         tryAgainText.SetActive(false);
         openEffect.gameObject.SetActive(false);
+        // A win hid these; the game is played again when the screen shows again.
+        pointer.gameObject.SetActive(true);
+        koleso.gameObject.SetActive(true);
+        countText.gameObject.SetActive(true);
+        bg.sprite = closedSprite;
     }
 
     protected override void OnUpdate() {

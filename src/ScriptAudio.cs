@@ -45,9 +45,14 @@ public static class ScriptAudio
 		GameObject audioObject = new GameObject("AudioObject");
 		audioObject.AddComponent<AudioListener>();
 		audioSource = audioObject.AddComponent<AudioSource>();
-		_coroutineObject = audioObject.AddComponent<MonoBehaviour>();
+		_coroutineObject = audioObject.AddComponent<CoroutineHost>();
 		
 		Object.DontDestroyOnLoad(audioObject);
+	}
+	
+	// The engine adds no bare MonoBehaviour, so coroutines run on this empty script.
+	private class CoroutineHost : MonoBehaviour
+	{
 	}
 	
 	private static AudioClip lastPlayedMusic;

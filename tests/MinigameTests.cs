@@ -98,10 +98,8 @@ public class MinigameTests
 		host.Do(FormattableString.Invariant($"wait {frames / 30}"), "tap");
 	}
 
-	[Fact]
-	public void TreasureOpensAfterEightHits()
+	static void Win(Game.Session host)
 	{
-		var (game, host) = Start(2, "ScreenTreasure");
 		for (var hit = 0; hit < 8; hit++)
 		{
 			var look = host.Do("look");
@@ -109,6 +107,18 @@ public class MinigameTests
 			Assert.DoesNotContain("text tryAgain: Try again!", look);
 			Hit(host, look, hit % 2 == 0 ? 1 : -1);
 		}
+	}
+
+	[Fact]
+	public void TreasureOpensAfterEightHits()
+	{
+		var (game, host) = Start(2, "ScreenTreasure");
+		Win(host);
+		// Back before the result: the minigame is not done, and the middleman opens it again, whole.
+		Assert.Equal("screen ScreenMap", host.Do("wait 0.3", "back", "wait 1", "look")[0]);
+		Assert.Contains("sprite wheel", Talk(host));
+		host.Do("tap start", "wait 1");
+		Win(host);
 		Finish(game, host, "ScreenTreasure");
 	}
 

@@ -69,6 +69,8 @@ namespace UnityEngine
 
 		internal Component AddComponent(Type type)
 		{
+			// As in the engine, the bare MonoBehaviour is no script that can be added.
+			if (type == typeof(MonoBehaviour)) return null;
 			foreach (RequireComponent required in type.GetCustomAttributes(typeof(RequireComponent), true))
 			{
 				if (GetComponent(required.type) == null) AddComponent(required.type);
