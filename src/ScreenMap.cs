@@ -86,7 +86,7 @@ public class ScreenMap : ScreenBase {
         };
 
         // Hands tutorial for the first waypoint of the first island.
-        waypoints[0].OnClickk += () => {
+        waypoints[0].OnClicked += () => {
             // The hand only points at the first waypoint before any reputation has been earned.
             if (PlayerData.TotalReputation == 0) {
                 handTutorial.transform.localPosition = new Vector3(195, -522, 0);

@@ -33,8 +33,8 @@ public class ScriptWaypoint : MonoBehaviour {
     /// Button message of the marker.
     /// </summary>
     public void OnClick() {
-        if (OnClickk != null) {
-            OnClickk();
+        if (OnClicked != null) {
+            OnClicked();
         }
 
         dialogPlay.Show(level);
@@ -43,7 +43,7 @@ public class ScriptWaypoint : MonoBehaviour {
 
     // Events
 
-    public event OnClickEventHandler OnClickk;
+    public event OnClickEventHandler OnClicked;
 
 
     // Private implementation
