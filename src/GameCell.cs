@@ -179,7 +179,7 @@ public class GameCell : MonoBehaviour
 
             // The point takes the colour of the path (CellColor, opaque); the edge sprite copies it.
             joinPoint.color = CellColor;
-            joinEdge.color = new Color(joinPoint.color.r, joinPoint.color.g, joinPoint.color.b, 1);;
+            joinEdge.color = new Color(joinPoint.color.r, joinPoint.color.g, joinPoint.color.b, 1);
 
             Edge = EdgeType.None;
         }

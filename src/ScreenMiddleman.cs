@@ -81,7 +81,7 @@ public class ScreenMiddleman : ScreenBase {
         foreach (ConversationData cd in conversation) {
             // The Target enum value is used as an index into persons, so the persons array must
             // follow the enum order.
-            persons[(int)(cd.Target)].gameObject.SetActive(true);
+            persons[(int)cd.Target].gameObject.SetActive(true);
         }
 
         // Reset bubble and continue displaying conversation.

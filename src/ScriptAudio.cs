@@ -39,8 +39,8 @@ public static class ScriptAudio
 	
 	static ScriptAudio()
 	{
-		_isSounds = PlayerPrefs.GetInt("isSounds", 1)==0 ? false : true;
-		_isMusic = PlayerPrefs.GetInt("isMusic", 1)==0 ? false : true;
+		_isSounds = PlayerPrefs.GetInt("isSounds", 1) != 0;
+		_isMusic = PlayerPrefs.GetInt("isMusic", 1) != 0;
 		
 		GameObject audioObject = new GameObject("AudioObject");
 		audioObject.AddComponent<AudioListener>();
